@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+public class SelfDestroy : MonoBehaviour {
+
+	public float secondsToDestroy = 0.5F;
+	
+	// Use this for initialization
+	void Start () {
+		StartCoroutine(Destroy(secondsToDestroy));
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+	/// <summary>
+	/// Removes only this component after waitTime, not the GameObject it sits on.
+	/// </summary>
+	IEnumerator Destroy(float waitTime) {
+		yield return new WaitForSeconds(waitTime);
+		Destroy(this);
+	}
+
+}
