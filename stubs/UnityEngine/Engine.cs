@@ -77,7 +77,7 @@ namespace UnityEngine
 			if (quit) return;
 			frame++;
 			Time.deltaTime = 0.02f * Time.timeScale;
-			now += Time.deltaTime;
+			now += 0.02 * Time.timeScale;
 			Input.mouseDelta = Input.mousePosition - Input.lastMouse;
 			foreach (Behaviour b in Running()) if (!b.started) { b.started = true; Send(b, "Start"); }
 			while (now - fixedTime >= 0.02 - 1e-9)
