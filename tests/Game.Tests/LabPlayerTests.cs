@@ -18,7 +18,7 @@ public class LabPlayerTests : GameTest
 		Play("wait 0.3");
 		Assert.Equal(GameObject.Find("SpawnPoint").transform.position, Manager.respawnPosition);
 		Assert.False(Manager.enableInput);
-		Play("wait 12.4"); // 12.7 s after the lab loaded
+		Play("wait 12.3"); // just short of 12.7 s after the intro began
 		Assert.False(Manager.enableInput);
 		Assert.Contains("iTween: Fade Out Quick on Player Camera\niTween: Fade In on Player Camera\nCamera faded in\n", Output);
 		Play("wait 0.2");
