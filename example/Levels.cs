@@ -198,7 +198,7 @@ public static class Levels
 
 		GameObject checkPoint = Make("CheckPoint", 0, 22);
 		Box(checkPoint, 4, 1, true);
-		checkPoint.AddComponent<CheckPointTrigger>().checkPointPos = Make("CheckPointPos", 0, 22, checkPoint).transform;
+		checkPoint.AddComponent<CheckPointTrigger>().checkPointPos = Make("CheckPointPos", 0, 23, checkPoint).transform;
 		Make("CheckPointLight", 2, 22).AddComponent<Light>().range = 4;
 		GameObject.Find("CheckPointLight").AddComponent<CheckPointLight>();
 		Make("TutorialLevel", -20, 10);

@@ -41,8 +41,8 @@ public class CheckPointTrigger : MonoBehaviour {
 			if(c.tag=="Player"){
 			// The checkpoint is set only when its position differs from the current one, so
 			// re-entering keeps it.
-			if(sceneManager.GetComponent<SceneManager>().getCurrentCheckPoint()!=transform.position)
-				sceneManager.GetComponent<SceneManager>().setCheckpoint(transform);
+			if(sceneManager.GetComponent<SceneManager>().getCurrentCheckPoint()!=checkPointPos.position)
+				sceneManager.GetComponent<SceneManager>().setCheckpoint(checkPointPos);
 			// Starts on every player entry, even at the current checkpoint; after 3 seconds the
 			// object named TutorialLevel is destroyed.
 			StartCoroutine(DestroyLevel(3.0f));

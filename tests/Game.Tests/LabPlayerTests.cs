@@ -84,7 +84,7 @@ public class LabPlayerTests : GameTest
 	{
 		PastIntro();
 		Play("hold W", "wait 4.6", "release W", "hold S"); // through the checkpoint at z 22, then back
-		Assert.Equal(new Vector3(0, 0, 22), Manager.respawnPosition);
+		Assert.Equal(new Vector3(0, 0, 23), Manager.respawnPosition);
 		var camera = GameObject.Find("Player Camera");
 		Play("wait 5.1");
 		Assert.InRange(Health.health, 0.41f, 0.43f);

@@ -25,7 +25,7 @@ public class ProgressTests : GameTest
 		Play("wait 1", "release W");
 		Assert.True(light.enabled);
 		Assert.InRange(light.intensity, 0.5f, 7.5f);
-		Assert.Equal(new Vector3(0, 0, 22), Manager.respawnPosition);
+		Assert.Equal(new Vector3(0, 0, 23), Manager.respawnPosition);
 		Play("wait 2.5");
 		Assert.NotNull(GameObject.Find("TutorialLevel"));
 		Play("wait 0.5");
@@ -37,7 +37,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(1, Manager.playerDeath);
 		Assert.True(PlayerAt.z < 10);
 		Play("wait 2");
-		Assert.Equal(new Vector3(0, 0, 22), PlayerAt);
+		Assert.Equal(new Vector3(0, 0, 23), PlayerAt);
 	}
 
 	[Fact]
@@ -64,7 +64,7 @@ public class ProgressTests : GameTest
 	{
 		PastIntro(); // 13 s standing at the spawn leave one light there
 		Assert.Equal(new Vector3(0, 0.1f, 0), Assert.Single(TrailLights()).transform.position);
-		Play("hold W", "wait 1"); // this second's drop would fall within 3 units of it
+		Play("wait 0.5", "hold W", "wait 1"); // this second's drop would fall within 3 units of it
 		Assert.Single(TrailLights());
 
 		PlayerHealth flo = Find<PlayerHealth>("Player");
