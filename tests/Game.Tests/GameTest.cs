@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,9 @@ public abstract class GameTest : IDisposable
 
 	/// <summary>A new game, past its intro: input is on again.</summary>
 	protected void PastIntro() { NewGame(); Play("wait 13"); }
+
+	/// <summary>Holds W as long as walking the given units takes (5 a second), then stops.</summary>
+	protected void Walk(float units) { Play("hold W", "wait " + (units / 5).ToString(CultureInfo.InvariantCulture), "release W", "wait 0.2"); }
 
 	protected static T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
