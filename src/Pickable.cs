@@ -31,7 +31,7 @@ public class Pickable : MonoBehaviour {
 		if (pickedUp) {
 			if(lerpValue < 1) {
 				lerpValue+= Time.deltaTime * (1/timeToHand);
-				renderer.material.color = new Color(renderer.material.color.r,renderer.material.color.g,renderer.material.color.b,renderer.material.color.a - (Time.deltaTime * 255)/ timeToHand);
+				renderer.material.color = new Color(renderer.material.color.r,renderer.material.color.g,renderer.material.color.b,renderer.material.color.a - Time.deltaTime / timeToHand);
 			}
 			else {
 				lerpValue = 1;

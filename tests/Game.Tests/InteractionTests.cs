@@ -48,6 +48,7 @@ public class InteractionTests : GameTest
 		GameObject artifact = GameObject.Find("Artifact");
 		Play("key E", "wait 2");
 		Assert.InRange(artifact.transform.position.z, 8.5f, 9.5f);
+		Assert.InRange(artifact.GetComponent<Renderer>().material.color.a, 0.4f, 0.6f); // fading out on the way
 		Assert.Equal(0, Manager.artifactFound);
 		Play("wait 2");
 		Assert.True(artifact == null);
