@@ -46,6 +46,8 @@ public class AIFoV : MonoBehaviour {
 				}
 				if(canSeePlayer()){														
 						Debug.Log("Player found!");
+						audio.PlayOneShot(playerFound);
+						StartCoroutine(PlayFoundBGM(1f));
 						Agent.GetComponent<NavMeshAgentDestination>().changeState(NavMeshAgentDestination.RobotState.ChasePlayer);
 						Player.GetComponent<PlayerState>().setPlayerFoundState(PlayerState.PlayerFoundState.Found);
 				}

@@ -65,17 +65,21 @@ public class RobotTests : GameTest
 		Assert.Equal(Found.Hidden, Player.playerFoundState);
 		Assert.False(mark.enabled);
 
+		AudioSource music = GameObject.Find("BGMPlayer").audio;
 		Play("wait 1");
 		Assert.Contains("Player found!", Output);
 		Assert.Equal(Robot.ChasePlayer, State(robot));
 		Assert.Equal(Found.Found, Player.playerFoundState);
 		Assert.True(mark.enabled);
+		Assert.False(music.isPlaying);
+		WaitUntil(() => music.isPlaying); // a second after it found the player
 
-		Play("hold S", "wait 2", "release S");
+		Play("hold S", "wait 3", "release S");
 		Assert.True(Apart(robot, Player) > 5);
 		Assert.Equal(Robot.Patrolling, State(robot));
 		Assert.Equal(Found.Hidden, Player.playerFoundState);
 		Assert.False(mark.enabled);
+		Assert.False(music.isPlaying);
 	}
 
 	[Fact]
