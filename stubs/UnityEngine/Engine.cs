@@ -222,6 +222,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			foreach (GameObject g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Mark(g);
 			Sweep();
+			Console.WriteLine("Loading level " + name);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = levels.IndexOf(name);
 			int first = created.Count;
