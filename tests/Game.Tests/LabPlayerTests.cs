@@ -130,10 +130,12 @@ public class LabPlayerTests : GameTest
 	public void MainMenuStartsOverAndExitGameWritesTheMetrics()
 	{
 		PastIntro();
+		GameManager first = Manager;
 		Play("hold W", "wait 4.6", "release W"); // through the checkpoint
 		Play("key Escape", "mouse 126 273", "click", "wait 2.1"); // MAIN MENU: GUI y 432 to 462
 		Assert.Contains("iTween: Fade Out on Player Camera", Output);
 		Assert.Equal("TitleScreen_2", Application.loadedLevelName);
+		Assert.Same(first, Assert.Single(Object.FindObjectsOfType(typeof(GameManager)))); // the title's own copy went
 		NewGame();
 		Assert.Equal("TI_LAB", Application.loadedLevelName);
 		Play("wait 0.3");
