@@ -78,7 +78,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material shared;
-		public Material material { get { return shared ?? (shared = new Material()); } set { shared = value; } }
+		public Material material { get { return shared ?? (shared = new Material()); } }
 	}
 
 	public class ParticleSystemRenderer : Renderer
@@ -173,7 +173,7 @@ namespace UnityEngine
 	/// <summary>Walks straight to its destination at speed, facing the way it walks.</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f;
+		const float speed = 3.5f;
 		Vector3 target;
 		bool hasTarget;
 

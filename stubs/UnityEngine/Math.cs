@@ -122,6 +122,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public float distance { get; internal set; }
+		internal float distance { get; set; }
 	}
 }

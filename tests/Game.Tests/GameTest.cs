@@ -22,7 +22,11 @@ public abstract class GameTest : IDisposable
 		Program.Start(folder);
 	}
 
-	public void Dispose() { Console.SetOut(console); }
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Directory.Delete(folder, true);
+	}
 
 	protected void Play(params string[] commands)
 	{
