@@ -72,7 +72,7 @@ namespace UnityEngine
 			for (int i = (int)Math.Round(seconds * 50); i > 0 && !quit; i--) Frame();
 		}
 
-		public static void Frame()
+		static void Frame()
 		{
 			if (quit) return;
 			frame++;
