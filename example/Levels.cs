@@ -203,13 +203,10 @@ public static class Levels
 		GameObject.Find("CheckPointLight").AddComponent<CheckPointLight>();
 		Make("TutorialLevel", -20, 10);
 
-		Route("CENTER", 0, 4);
-		Route("SIDE", -4, 2);
-		Route("LOWER", 4, 2);
+		Route("CENTER", 0, 4).robot = Robot("CenterRobot", 9, 32, flo);
+		Route("SIDE", -4, 2).robot = Robot("NorthRobot", -9, 32, flo);
+		Route("LOWER", 4, 2).robot = Robot("LowerRobot", 9, 40, flo);
 		Robot("FirstRobot", 9, 24, flo);
-		Robot("CenterRobot", 9, 32, flo);
-		Robot("NorthRobot", -9, 32, flo);
-		Robot("LowerRobot", 9, 40, flo);
 
 		GameObject door = Make("Door", 0, 35);
 		door.AddComponent<Animation>();
@@ -240,15 +237,17 @@ public static class Levels
 		seeker.AddComponent<SimpleAI>();
 	}
 
-	static void Route(string route, float x, float width)
+	static RouteCheckPoint Route(string route, float x, float width)
 	{
 		GameObject trigger = Make(route, x, 28);
 		Box(trigger, width, 1, true);
-		trigger.AddComponent<RouteCheckPoint>().routeName = route;
+		RouteCheckPoint checkPoint = trigger.AddComponent<RouteCheckPoint>();
+		checkPoint.routeName = route;
+		return checkPoint;
 	}
 
 	/// <summary>A patrolling robot with three waypoints beside it; its own colliders hold its origin.</summary>
-	static void Robot(string name, float x, float z, GameObject flo)
+	static GameObject Robot(string name, float x, float z, GameObject flo)
 	{
 		GameObject robot = Make(name, x, z, null, "Enemy");
 		Box(robot, 1, 1);
@@ -271,5 +270,6 @@ public static class Levels
 		pickup.Robot = robot;
 		pickup.FLO = flo;
 		Make("Exclamation", x, z, robot).AddComponent<Renderer>().gameObject.AddComponent<Exclamation>();
+		return robot;
 	}
 }

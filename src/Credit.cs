@@ -44,9 +44,7 @@ public class Credit : MonoBehaviour
 		// Hover and click are only checked while start is None.
 		if(start == StartState.None)
 		{
-			if(Physics.Raycast(cameraRay, out hit, 1000.0f))
-			{
-				if(hit.collider.name == this.name)
+				if(Physics.Raycast(cameraRay, out hit, 1000.0f) && hit.collider.name == this.name)
 				{
 					if( mouseOvered == false )
 					{
@@ -80,8 +78,7 @@ public class Credit : MonoBehaviour
 				}
 				else
 				{
-					// This branch runs only when the ray hits a different collider. If the ray
-					// hits nothing, the hover flag, glow and sparkles keep their last state.
+					// This branch runs when the ray hits nothing or a different collider.
 					myGameManager.GetComponent<GameManager>().cursorActive = false;
 					mouseOvered = false;
 					if (lerpval > 0f)
@@ -96,7 +93,6 @@ public class Credit : MonoBehaviour
 					Sparkle1.particleEmitter.emit = false;
 					Sparkle2.particleEmitter.emit = false;
 				}
-			}
 		}
 		
 		// The colour is applied every frame, whatever the start state.

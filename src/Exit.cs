@@ -42,8 +42,7 @@ public class Exit : MonoBehaviour {
 		if (start == StartState.None) { //not clicked yet
 			//if the ray intersects the gameObject's Collider
 			//(i.e. the cursor is currently over the GameObject)
-			if (Physics.Raycast (ray, out hit, 1000)) {
-					if (hit.collider.name == this.name) {
+					if (Physics.Raycast (ray, out hit, 1000) && hit.collider.name == this.name) {
 							// The cursor sound plays once when the hover begins, not on every
 							// frame of the hover.
 							if (mouseOvered == false) {
@@ -80,7 +79,6 @@ public class Exit : MonoBehaviour {
 						Sparkle2.particleEmitter.emit = false;
 					}
 				
-			}
 		} else if (start == StartState.Clicked) {
 				myGameManager.GetComponent<GameManager> ().cursorActive = false;
 				// Application.Quit has no effect in the editor, so this branch runs on every frame

@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
 				gameLogs.Clear();
 			}
 		}
-		
+		sw.Close();
 	}
 	
 	/// <summary>

@@ -48,7 +48,7 @@ public class Holdable : MonoBehaviour {
 		initPosition = transform.localPosition;
 		// The target is one unit to the hand's left, measured from the local position read just
 		// after reparenting.
-		targetPosition = transform.localPosition - PlayerHand.transform.right * 1;
+		targetPosition = transform.localPosition - Vector3.right * 1;
 		pickedUp = true;
 		collider.isTrigger = true;
 		lerpValue = 0;

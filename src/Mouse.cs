@@ -41,8 +41,7 @@ public class Mouse : MonoBehaviour {
 		if (start == StartState.None) { //not clicked yet
 			//if the ray intersects the gameObject's Collider
 			//(i.e. the cursor is currently over the GameObject)
-			if (Physics.Raycast (ray, out hit, 1000)) {
-					if (hit.collider.name == this.name) {
+					if (Physics.Raycast (ray, out hit, 1000) && hit.collider.name == this.name) {
 							if (mouseOvered == false) {
 									myGameManager.GetComponent<GameManager> ().cursorActive = true;
 									mouseOvered = true;
@@ -78,7 +77,6 @@ public class Mouse : MonoBehaviour {
 						Sparkle2.particleEmitter.emit = false;
 					}
 				
-			}
 		} else if (start == StartState.Clicked) {
 				myGameManager.GetComponent<GameManager> ().cursorActive = false;
 				Debug.Log ("Playing iTween");

@@ -70,6 +70,8 @@ public class PlayerAttacked : MonoBehaviour {
 	}
 	
 	public void Attacked(Vector3 ForceDirection) {
+		// A new attack restarts the push-back: the earlier attack's timer and sampling stop.
+		StopAllCoroutines();
 
 		audio.PlayOneShot(gotHit,0.8f);
 		if(hitSpark != null) {

@@ -112,7 +112,7 @@ public class PlayerState : MonoBehaviour {
                     
                     // The caps never go below lowWalkingSpeed. Both default to 5, so a walking cap
                     // under 5 is raised back to 5.
-                    if (GetComponent<CharacterMotor>().movement.maxForwardSpeed < walkingSpeed)
+                    if (GetComponent<CharacterMotor>().movement.maxForwardSpeed < lowWalkingSpeed)
                     {
                         GetComponent<CharacterMotor>().movement.maxForwardSpeed = lowWalkingSpeed;
 					    GetComponent<CharacterMotor>().movement.maxSidewaysSpeed = lowWalkingSpeed;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RouteCheckPoint : MonoBehaviour {
 	GameObject myGameManager;
 	public string routeName;
-	GameObject robot;
+	public GameObject robot;
 
 
 	// Use this for initialization
@@ -30,20 +30,20 @@ public class RouteCheckPoint : MonoBehaviour {
 			
 			if (routeName == "CENTER") 
 			{
-				// GameObject.Find skips inactive objects, so this lookup needs the robot to be
-				// active already.
-				robot = GameObject.Find("CenterRobot");
+				// GameObject.Find skips inactive objects, so a robot that waits inactive is set in
+				// the Inspector; the lookup is only a fallback.
+				if (robot == null) robot = GameObject.Find("CenterRobot");
 				robot.SetActive(true);
 				
 			}
 			else if (routeName == "SIDE")
 			{
-				robot = GameObject.Find("NorthRobot");
+				if (robot == null) robot = GameObject.Find("NorthRobot");
 				robot.SetActive(true);
 			}
 			else if (routeName == "LOWER") 
 			{
-				robot = GameObject.Find("LowerRobot");
+				if (robot == null) robot = GameObject.Find("LowerRobot");
 				robot.SetActive(true);
 			}
 			

@@ -15,11 +15,11 @@ public class SelfDestroy : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes only this component after waitTime, not the GameObject it sits on.
+	/// Removes the GameObject it sits on after waitTime.
 	/// </summary>
 	IEnumerator Destroy(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
-		Destroy(this);
+		Destroy(gameObject);
 	}
 
 }

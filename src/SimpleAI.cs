@@ -66,6 +66,7 @@ public class SimpleAI : MonoBehaviour {
 			{
 				//path complete
 				SetNextDestination();
+				path = null;
 			}
 			return;
 		}			

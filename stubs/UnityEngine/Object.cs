@@ -148,6 +148,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void StartCoroutine(IEnumerator routine) { Engine.Step(new Engine.Routine { owner = this, body = routine }); }
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

@@ -74,6 +74,11 @@ public class InteractionTests : GameTest
 		Play("key E");
 		Assert.Null(crate.transform.parent);
 		Assert.True(crate.rigidbody.useGravity);
+
+		// Turned 28 degrees left to the dropped crate: it slides to the turned hand's left.
+		Vector3 dropped = crate.transform.position;
+		Play("mouse 397 360", "key E", "wait 0.4");
+		Assert.Equal(0, Vector3.Distance(dropped - GameObject.Find("P_RightHand").transform.right, crate.transform.position), 3);
 	}
 
 	[Fact]

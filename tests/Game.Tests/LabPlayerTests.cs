@@ -77,6 +77,10 @@ public class LabPlayerTests : GameTest
 		Assert.Equal(0, Drain());
 		Assert.Equal(FootstepSFX.PlaySoundState.Off, foot.playState);
 		Assert.Contains("GUILight: FLO: 68%", Engine.Screen()); // health 0.685
+
+		state.lowWalkingSpeed = 2; // a floor under the walking speed lets the cap follow the FLO
+		Play("hold W", "wait 0.1");
+		Assert.InRange(motor.movement.maxForwardSpeed, 5 * 0.67f, 5 * 0.69f);
 	}
 
 	[Fact]

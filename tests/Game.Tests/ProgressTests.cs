@@ -41,9 +41,10 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void CrossingARouteRecordsItRemovesFirstRobotAndTheTriggerAndKeepsItsRobot()
+	public void CrossingARouteRecordsItRemovesFirstRobotAndTheTriggerAndWakesItsRobot()
 	{
 		PastIntro();
+		GameObject.Find("CenterRobot").SetActive(false); // waiting to be woken
 		Play("hold W", "wait 5.8", "release W");
 		Assert.Equal("CENTER", Manager.pathTaken);
 		Assert.Null(GameObject.Find("FirstRobot"));

@@ -152,14 +152,19 @@ public class RobotTests : GameTest
 		SimpleAI robot = Find<SimpleAI>("PathRobot");
 		Vector3[] waypoints = { GameObject.Find("Waypoint_1").transform.position, GameObject.Find("Waypoint_2").transform.position };
 		var reached = new List<int>();
+		Vector3 target = robot.targetPosition;
+		int swaps = 0;
 		for (int frame = 0; frame < 500; frame++)
 		{
 			Play("wait 0.02");
 			int near = Array.FindIndex(waypoints, w => Vector3.Distance(robot.transform.position, w) < robot.nextWaypointDistance);
 			if (near >= 0 && (reached.Count == 0 || reached[^1] != near)) reached.Add(near);
+			if (robot.targetPosition != target) { swaps++; target = robot.targetPosition; }
 		}
-		// It reached Waypoint_1 during the intro: now Waypoint_2, back, and again.
+		// It reached Waypoint_1 during the intro: now Waypoint_2, back, and again; each path's end
+		// turns it to the other waypoint once.
 		Assert.Equal(new[] { 1, 0, 1, 0 }, reached);
+		Assert.Equal(4, swaps);
 
 		Play("mouse 491 360", "hold W");
 		WaitUntil(() => Player.playerFoundState == Found.Found);

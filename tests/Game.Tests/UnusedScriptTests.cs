@@ -61,15 +61,13 @@ public class UnusedScriptTests : GameTest
 	}
 
 	[Fact]
-	public void SelfDestroyRemovesOnlyItselfAfterHalfASecond()
+	public void SelfDestroyRemovesItsObjectAfterHalfASecond()
 	{
 		Level(() => new GameObject("Spark").AddComponent<SelfDestroy>());
-		var spark = GameObject.Find("Spark");
 
 		Play("wait 0.48");
-		Assert.True(spark.GetComponent<SelfDestroy>() != null);
-		Play("wait 0.04");
-		Assert.True(spark.GetComponent<SelfDestroy>() == null);
 		Assert.True(GameObject.Find("Spark") != null);
+		Play("wait 0.04");
+		Assert.True(GameObject.Find("Spark") == null);
 	}
 }
