@@ -25,7 +25,7 @@ public class FootstepSFX : MonoBehaviour {
 		// from Resources.
 		Footstep = new AudioClip[2];
 		for(int c = 0; c < Footstep.Length; c++) {
-			Footstep[c] = (AudioClip) Resources.Load("SFXs/footsteps_Mat_0" + (c + 1).ToString()) as AudioClip;
+			Footstep[c] = Resources.Load("SFXs/footsteps_Mat_0" + (c + 1).ToString()) as AudioClip;
 
 		}
 		soundNo = 0;

@@ -48,8 +48,8 @@ public class PlayerAttacked : MonoBehaviour {
 		stateScript = Player.GetComponent<PlayerState>();
 		healthScript = Player.GetComponent<PlayerHealth>();
 		cameraScript = GameObject.Find("Player Camera").GetComponent<CameraFade>();
-		gotHit = (AudioClip) Resources.Load("SFXs/USC's/MetalHit1") as AudioClip;
-		hitWallSFX = (AudioClip) Resources.Load("SFXs/USC's/MetalHit3") as AudioClip;
+		gotHit = Resources.Load("SFXs/USC's/MetalHit1") as AudioClip;
+		hitWallSFX = Resources.Load("SFXs/USC's/MetalHit3") as AudioClip;
 	}
 	
 	// Update is called once per frame
