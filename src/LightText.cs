@@ -30,12 +30,12 @@ public class LightText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Health from 0 to 1 is shown as 0 to 100. For example, 0.456 is shown as "46%".
-		GetComponent<TextMesh>().text = "FLO: " + (Player.GetComponent<PlayerHealth>().health/1.0f*100.0f).ToString("0") + "%"; //text to be displayed
+		GetComponent<TextMesh>().text = "FLO: " + (Player.GetComponent<PlayerHealth>().health/playerFullHealth*100.0f).ToString("0") + "%"; //text to be displayed
 
         if (healthDecreasable) {
             // The particle lifetime scales with health. At health 0.5 with 4 seconds, the lifetime
             // is 2 seconds.
-            HealthParticle.particleSystem.startLifetime = Player.GetComponent<PlayerHealth>().health/1.0f * initialPartcleLifetime;
+            HealthParticle.particleSystem.startLifetime = Player.GetComponent<PlayerHealth>().health/playerFullHealth * initialPartcleLifetime;
         }
 	}
 
